@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/*
+ * Told the pieces a Cuttable was cut into.
+ */
+public interface CutDelegate
+{
+    void Cutted(List<GameObject> objs);
+}

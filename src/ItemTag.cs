@@ -1,0 +1,31 @@
+/*
+ * The items of the settings list.
+ */
+public enum ItemTag
+{
+    ItemTagBooster2,
+    ItemTagBooster3,
+    ItemTagUpgraderSpeed,
+    ItemTagUpgraderPower,
+    ItemTagUpgraderReducer,
+    ItemTagUpgraderOre,
+    ItemTagUpgraderGravity,
+    ItemTagUpgraderTooths,
+    ItemTagUpgraderToothSize,
+    ItemTagUpgraderManagement,
+    ItemTagUpgraderMarketing,
+    ItemTagUpgraderMining,
+    ItemTagUpgraderResearch,
+    ItemTagMultiplier2,
+    ItemTagMultiplier12,
+    ItemTagMultiplier72,
+    ItemTagMultiplier4Hours,
+    ItemTagMultiplier1Day,
+    ItemTagMultiplier7Days,
+    ItemTagShopRemoveAds,
+    ItemTagShopDiamonds55,
+    ItemTagShopDiamonds115,
+    ItemTagShopDiamonds240,
+    ItemTagShopDiamonds625,
+    ItemTagShopDiamonds1300,
+}
