@@ -94,6 +94,7 @@ public class Brick20 : BrickBase
             // when it reached the layer, raise money and exp
             Singleton<WICGameManager>.Instance.RaiseMoney(MONEY_TYPE.BRICK, ShapeType.Triangle);
             Singleton<WICGameManager>.Instance.RaiseExp();
+            Singleton<WICGameManager>.Instance.bricksArray.Remove(gameObject);
             // destroy self gameobject
             Destroy(gameObject);
         }

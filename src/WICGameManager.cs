@@ -144,6 +144,7 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
 
     public override void SaveState () {
         base.SaveState ();
+        playerData.exitTime = CurrentTimeMillis ();
         ISaveGameSerializer serializer = new SaveGameBinarySerializer ();
         SaveGame.Save<PlayerData> ("PlayerData", playerData, serializer);
     }
@@ -159,18 +160,22 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
                 Android_ShowBanner ();
             }
 
-            //convert date time to unix timestamp milliseconds
             if (playerData.exitTime > 0) {
-                System.DateTime currentTime = System.DateTime.Now;
-                System.DateTime epochStart = System.TimeZone.CurrentTimeZone.ToLocalTime (new System.DateTime (1970, 1, 1, 0, 0, 0, 0));
-                System.TimeSpan timeSpan = currentTime.Subtract (epochStart);
-                double ellapse = System.Math.Round (timeSpan.TotalMilliseconds, System.MidpointRounding.AwayFromZero);
-                var delta = ellapse - playerData.exitTime;
+                // seconds away
+                var delta = (CurrentTimeMillis () - playerData.exitTime) / 1000;
                 if(delta >= 30 * 60) {
                     ShowBonusView(BONUS_TYPE.SLEEP_AMOUNT, (float)delta / (60 * 60 * playerData.management.current), TIME_WARP_TYPE.FOUR_HOURS);
                 }
             }
         }
+    }
+
+    //convert date time to unix timestamp milliseconds
+    private double CurrentTimeMillis () {
+        System.DateTime currentTime = System.DateTime.Now;
+        System.DateTime epochStart = System.TimeZone.CurrentTimeZone.ToLocalTime (new System.DateTime (1970, 1, 1, 0, 0, 0, 0));
+        System.TimeSpan timeSpan = currentTime.Subtract (epochStart);
+        return System.Math.Round (timeSpan.TotalMilliseconds, System.MidpointRounding.AwayFromZero);
     }
 
     private void OnDestroy () {

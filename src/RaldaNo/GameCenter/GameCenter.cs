@@ -44,6 +44,7 @@ namespace RaldaNo.GameCenter
         {
             if (loginSuccessful)
             {
+                Social.ShowLeaderboardUI();
             }
             else
             {
