@@ -511,12 +511,12 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
         var _gravity = playerData.gravity;
         playerData.money -= _gravity.reqMoney;
         UpdateMoneyText ();
-        Physics2D.gravity = new Vector2 (0, -_gravity.current);
         var hun = _gravity.times / 10;
         _gravity.stepStep = 0.03f + 0.055f * (float)hun;
         _gravity.step += _gravity.stepStep;
         _gravity.currentMax = _gravity.currentMax + _gravity.step;
         _gravity.current = _gravity.currentMax;
+        Physics2D.gravity = new Vector2 (0, -_gravity.current);
         _gravity.moneyStepStep = 50 * (_gravity.times) * (int)Mathf.Pow (100, hun);
         _gravity.moneyStep = _gravity.moneyStep + (ulong)_gravity.moneyStepStep;
         _gravity.reqMoney += _gravity.moneyStep;
