@@ -56,11 +56,13 @@ public static class Program
                 SettingButton item = Item(arg);
                 Button button = item != null ? PurchaseButton(item) : Matches(arg).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
                 if (!Host.Click(button)) Console.WriteLine("(nothing to click: " + arg + ")");
+                Host.Frame(FrameTime);
                 break;
             case "up":
             case "down":
                 SettingButton tuned = Item(arg) ?? throw new FormatException();
                 if (!Host.Click(command == "up" ? tuned.upBtn : tuned.downBtn)) Console.WriteLine("(disabled)");
+                Host.Frame(FrameTime);
                 break;
             case "press":
             case "release":

@@ -41,7 +41,7 @@ namespace UnityEngine
 
         internal static string DefaultDataPath()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "gear-crusher");
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "gear-crusher");
         }
     }
 
