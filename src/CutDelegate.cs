@@ -1,9 +1,9 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /*
  * Told the pieces a Cuttable was cut into.
  */
+using System.Collections.Generic;
+using UnityEngine;
+
 public interface CutDelegate
 {
     void Cutted(List<GameObject> objs);

@@ -30,8 +30,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public override string ToString() { return name; }
-
         public static T Instantiate<T>(T original) where T : Object { return Host.Clone(original, null); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return Host.Clone(original, parent); }
