@@ -151,8 +151,6 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
     }
 
     public class Behaviour : Component
@@ -177,7 +175,7 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition;
-        public Quaternion rotation = Quaternion.identity;
+        public Quaternion rotation;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Vector3 position
@@ -186,7 +184,7 @@ namespace UnityEngine
             set { localPosition = _parent == null ? value : value - _parent.position; }
         }
 
-        public Transform parent { get { return _parent; } set { SetParent(value); } }
+        public Transform parent { get { return _parent; } }
 
         public int childCount { get { return children.Count; } }
 
