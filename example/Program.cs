@@ -125,14 +125,14 @@ public static class Program
         return Host.Objects.First(o => o.tag == "RightTooth");
     }
 
-    static SettingButton Item(string tag)
+    public static SettingButton Item(string tag)
     {
         ItemTag itemTag;
         if (!Enum.TryParse(tag, out itemTag) && !Enum.TryParse("ItemTag" + tag, out itemTag)) return null;
         return Host.Objects.Select(o => o.GetComponent<SettingButton>()).FirstOrDefault(b => b != null && b.item.tag == itemTag);
     }
 
-    static Button PurchaseButton(SettingButton item)
+    public static Button PurchaseButton(SettingButton item)
     {
         switch (item.item.group)
         {

@@ -47,15 +47,13 @@ public abstract class GameTest : IDisposable
 
     protected static SettingButton Item(ItemTag tag)
     {
-        return Host.Objects.Select(o => o.GetComponent<SettingButton>()).First(b => b != null && b.item.tag == tag);
+        return Program.Item(tag.ToString());
     }
 
     /// <summary>Clicks the item's purchase button, as a finger would, then ends the frame.</summary>
     protected static bool Buy(ItemTag tag)
     {
-        SettingButton item = Item(tag);
-        Button button = item.item.group == Group.GroupBooster ? item.videoBtn : item.item.group == Group.GroupMultipliers ? item.diamonBtn : item.upgradeBtn;
-        bool clicked = Host.Click(button);
+        bool clicked = Host.Click(Program.PurchaseButton(Item(tag)));
         Host.Frame(FrameTime);
         return clicked;
     }
