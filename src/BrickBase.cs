@@ -79,6 +79,24 @@ public class BrickBase : MonoBehaviour
 
     private void OnCollisionExit2D(Collision2D collision)
     {
+        GameObject _obj = collision.gameObject;
+
+        if (_obj.tag.Equals("LeftGear"))
+        {
+            _isStayWithLeftGear = false;
+        }
+        if (_obj.tag.Equals("RightGear"))
+        {
+            _isStayWithRightGear = false;
+        }
+        if (_obj.tag.Equals("LeftTooth"))
+        {
+            _isStayWithLeftTooth = false;
+        }
+        if (_obj.tag.Equals("RightTooth"))
+        {
+            _isStayWithRightTooth = false;
+        }
     }
 
     protected virtual void Expload()

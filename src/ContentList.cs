@@ -18,6 +18,7 @@ public class ContentList : TabDelegate, SettingButtonDelegate
     private List<GameObject> Blanks;
 
     private RectTransform contentPanel;
+    private Vector3 alertDialogPosition;
 
     public TabSelectController tabController;
 
@@ -27,6 +28,7 @@ public class ContentList : TabDelegate, SettingButtonDelegate
     void Start()
     {
         contentPanel = GetComponent<RectTransform>();
+        alertDialogPosition = currentAlertDialog.position;
 
         Blanks = new List<GameObject>();
 
@@ -35,7 +37,7 @@ public class ContentList : TabDelegate, SettingButtonDelegate
 
     private void AddItems()
     {
-        Group lastGroup = Group.GroupMultipliers;
+        Group? lastGroup = null;
 
         for (int i = 0; i < itemList.Count; i++)
         {
@@ -124,6 +126,7 @@ public class ContentList : TabDelegate, SettingButtonDelegate
         GameObject messageObj = currentAlertDialog.Find("Message").gameObject;
         messageObj.GetComponent<Text>().text = I18nManager.__(settingButton.item.alert);
 
+        currentAlertDialog.position = alertDialogPosition;
         Vector3 worldPointStart = Camera.main.ScreenToWorldPoint(currentAlertDialog.position);
         Vector3 worldPointEnd = Camera.main.ScreenToWorldPoint(settingButton.transform.position);
         if (worldPointEnd.x - 0.2 <= worldPointStart.x - 2.5)

@@ -97,6 +97,11 @@ public class Cuttable : MonoBehaviour
                 Life -= _gameManager.playerData.power.current;
                 if (Life <= 0)
                 {
+                    if (_firstBecome)
+                    {
+                        _gameManager.leftGear.ResumeRotate();
+                        _gameManager.rightGear.ResumeRotate();
+                    }
                     Explode();
                 }
             }
@@ -148,6 +153,35 @@ public class Cuttable : MonoBehaviour
         }
         else
         {
+            _firstBecome = false;
+        }
+    }
+
+    private void OnCollisionExit2D(Collision2D collision)
+    {
+        GameObject other = collision.gameObject;
+        if (other.tag.Equals(CMacros.kTagLeftGear))
+        {
+            _isStayWithLeftGear = false;
+        }
+        if (other.tag.Equals(CMacros.kTagRightGear))
+        {
+            _isStayWithRightGear = false;
+        }
+        if (other.tag.Equals(CMacros.kTagLeftTooth))
+        {
+            _isStayWithLeftTooth = false;
+        }
+        if (other.tag.Equals(CMacros.kTagRightTooth))
+        {
+            _isStayWithRightTooth = false;
+        }
+
+        // the pinch is over, so the gears it stopped turn again
+        if (_firstBecome && !((_isStayWithLeftGear && _isStayWithRightTooth) || (_isStayWithRightGear && _isStayWithLeftTooth)))
+        {
+            _gameManager.leftGear.ResumeRotate();
+            _gameManager.rightGear.ResumeRotate();
             _firstBecome = false;
         }
     }

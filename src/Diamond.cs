@@ -44,7 +44,7 @@ public class Diamond : MonoBehaviour,CutDelegate
 
     void initial(){
         List<Color> colors = new List<Color>();
-        colors.Add(new Color(244f / 255f, 216f / 260f, 34f / 255f));
+        colors.Add(new Color(244f / 255f, 216f / 255f, 34f / 255f));
         colors.Add(new Color(254f / 255f, 120f / 255f, 119f / 255f));
         colors.Add(new Color(253f / 255f, 168f / 255f, 36f / 255f));
         colors.Add(new Color(253f / 255f, 247f / 255f, 36f / 255f));
@@ -250,28 +250,25 @@ public class Diamond : MonoBehaviour,CutDelegate
                                         };  
                 break;
             case ShapeType.Pentagon:
-            floatW = tinH*Mathf.Sqrt(3)/4;
+            floatW = tinH/2;
             verts = new Vector3[]{ new Vector3(0, twoTrinagleHeight/2),
-                                        new Vector3(floatW,tinH/4),
-                                        new Vector3(floatW, -tinH/4),
-                                        new Vector3(0,-(twoTrinagleHeight/2),0),
-                                        new Vector3(-floatW,-(tinH/4)),
-                                        new Vector3(-floatW,tinH/4),
+                                        new Vector3(floatW*Mathf.Cos(18*Mathf.Deg2Rad),floatW*Mathf.Sin(18*Mathf.Deg2Rad)),
+                                        new Vector3(floatW*Mathf.Cos(54*Mathf.Deg2Rad), -floatW*Mathf.Sin(54*Mathf.Deg2Rad)),
+                                        new Vector3(-floatW*Mathf.Cos(54*Mathf.Deg2Rad),-floatW*Mathf.Sin(54*Mathf.Deg2Rad)),
+                                        new Vector3(-floatW*Mathf.Cos(18*Mathf.Deg2Rad),floatW*Mathf.Sin(18*Mathf.Deg2Rad)),
                                         new Vector3(0,0)
                 };
-                tris = new int[] {  0,1,6,
-                                    1,2,6,
-                                    2,3,6,
-                                    3,4,6,
-                                    4,5,6,
-                                    5,0,6
+                tris = new int[] {  0,1,5,
+                                    1,2,5,
+                                    2,3,5,
+                                    3,4,5,
+                                    4,0,5
                 };
                 collPoints = new Vector2[] { verts[0],
                                         verts[1], 
                                         verts[2],
                                         verts[3],
-                                        verts[4],
-                                        verts[5] 
+                                        verts[4]
                                         };
                 break;
             case ShapeType.Octagon1:
@@ -317,7 +314,7 @@ public class Diamond : MonoBehaviour,CutDelegate
                                         new Vector3(-floatW/2,twoTrinagleHeight/2-floatW),
                                         new Vector3(0,twoTrinagleHeight/2),
                                         new Vector3(floatW/2, twoTrinagleHeight/2-floatW),
-                                        new Vector3(floatW/2, twoTrinagleHeight/2),
+                                        new Vector3(tinH/2-floatW/2, twoTrinagleHeight/2),
                                         new Vector3(tinH/2,twoTrinagleHeight/2-floatW),
                                         new Vector3(0,-twoTrinagleHeight/2),
                                         

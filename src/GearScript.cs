@@ -50,7 +50,7 @@ public class GearScript : MonoBehaviour
             donutOutside.color = Color.white;
         }
 
-        if(_toothCount != _gameManager.playerData.tooths.current)
+        if(_toothCount != _gameManager.playerData.tooths.current || _toothSize != _gameManager.playerData.toothSize.current)
         {
             _toothSize = _gameManager.playerData.toothSize.current;
             _toothCount = _gameManager.playerData.tooths.current;

@@ -518,7 +518,7 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
         _gravity.current = _gravity.currentMax;
         Physics2D.gravity = new Vector2 (0, -_gravity.current);
         _gravity.moneyStepStep = 50 * (_gravity.times) * (int)Mathf.Pow (100, hun);
-        _gravity.moneyStep = _gravity.moneyStep + (ulong)_gravity.moneyStepStep;
+        _gravity.moneyStep = _gravity.moneyStep + 50 * (ulong)_gravity.times * (ulong)Mathf.Pow (100, hun);
         _gravity.reqMoney += _gravity.moneyStep;
         _gravity.times = _gravity.times + 1;
         playerData.gravity = _gravity;

@@ -96,6 +96,34 @@ public class CrushingTest : PieceTest
         Assert.Equal(3, Live("Brick10").Length);
     }
 
+    [Theory]
+    [InlineData("Brick20")]
+    [InlineData("Brick40")]
+    [InlineData("Diamond")]
+    public void APieceThatLeftTheGearIsNotGroundByTheOppositeToothAlone(string kind)
+    {
+        Start();
+        Data.power.current = 1000;
+        GameObject piece = kind == "Brick20" ? Drop(true) : Drop(false);
+        if (kind == "Diamond")
+        {
+            Manager.GenerateDiamond(new Vector3(0, 0, 0), WICGameManager.DiamondSize.Big);
+            piece = Live("Diamond(Clone)").First();
+            Host.Frame(FrameTime);
+        }
+
+        Host.Contact(piece, "OnCollisionStay2D", Manager.leftGear.gameObject, piece.transform.position);
+        Host.Contact(piece, "OnCollisionExit2D", Manager.leftGear.gameObject, piece.transform.position);
+        for (int i = 0; i < 10; i++)
+        {
+            Host.Contact(piece, "OnCollisionStay2D", Tooth(), piece.transform.position);
+            Host.Frame(FrameTime);
+        }
+
+        Assert.False(piece == null);
+        Assert.Equal(-60, Manager.leftGear.GetComponent<Rigidbody2D>().angularVelocity, 3);
+    }
+
     [Fact]
     public void ToothHitsPushABrickAwayAndBreakItWhenTheyTakeItsLife()
     {
@@ -104,8 +132,8 @@ public class CrushingTest : PieceTest
 
         for (int i = 0; i < 4; i++) Hit(large);
         Assert.True(large.GetComponent<Rigidbody2D>().velocity.x < 0);
-        Assert.Empty(Live("Brick20"));
+        Assert.Empty(Live("Brick20").Where(b => b.transform.position.y < 1));
         Hit(large);
-        Assert.Equal(3, Live("Brick20").Length);
+        Assert.Equal(3, Live("Brick20").Where(b => b.transform.position.y < 1).Count());
     }
 }

@@ -72,6 +72,29 @@ public class DiamondTest : PieceTest
         Assert.True(diamond.GetComponent<PolygonCollider2D>().points.Length >= 3);
     }
 
+    static float Area(Vector2 a, Vector2 b, Vector2 c)
+    {
+        return ((b.x - a.x) * (c.y - a.y) - (c.x - a.x) * (b.y - a.y)) / 2;
+    }
+
+    [Theory]
+    [InlineData(ShapeType.Pentagon, 5)]
+    [InlineData(ShapeType.TrueDiamond, 5)]
+    public void TheMeshCoversExactlyTheColliderOfItsShape(ShapeType shape, int corners)
+    {
+        Start();
+        Diamond diamond = Make(shape);
+
+        Vector3[] v = diamond.GetComponent<MeshFilter>().mesh.vertices;
+        Vector2[] points = diamond.GetComponent<PolygonCollider2D>().points;
+        Assert.Equal(corners, points.Length);
+        float mesh = 0, collider = 0;
+        for (int i = 0; i < v.Length; i += 3) mesh += System.Math.Abs(Area(v[i], v[i + 1], v[i + 2]));
+        for (int i = 1; i < points.Length - 1; i++) collider += Area(points[0], points[i], points[i + 1]);
+        Assert.Equal(System.Math.Abs(collider), mesh, 4);
+        Assert.All(points, p => Assert.Contains(v, m => System.Math.Abs(p.x - m.x) + System.Math.Abs(p.y - m.y) < 0.0001f));
+    }
+
     [Fact]
     public void ToothHitsRecolourADiamondAndCutItWhenItsLifeIsSpent()
     {

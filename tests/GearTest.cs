@@ -41,7 +41,9 @@ public class GearTest : PieceTest
 
         Data.toothSize.current = 15;
         Wait(FrameTime);
+        Assert.Equal(6, Teeth(Manager.rightGear).Length);
         Assert.All(Teeth(Manager.rightGear), t => Assert.Equal(1.5f, t.transform.localScale.x, 3));
+        Assert.All(Teeth(Manager.rightGear), t => Assert.Equal(1.735f, (t.transform.position - Manager.rightGear.transform.position).magnitude, 3));
     }
 
     [Fact]
@@ -61,6 +63,30 @@ public class GearTest : PieceTest
         Assert.True(diamond == null);
         Assert.Equal(-30, Turn(Manager.leftGear), 3);
         Assert.Equal(30, Turn(Manager.rightGear), 3);
+    }
+
+    [Fact]
+    public void GearsTurnAgainWhenAPinchedDiamondSlipsOutOrIsBrokenByAToothHit()
+    {
+        Start();
+        Data.power.current = 10;
+        Manager.GenerateDiamond(new Vector3(0, 0, 0), WICGameManager.DiamondSize.Big);
+        GameObject diamond = Live("Diamond(Clone)").First();
+        Host.Frame(FrameTime);
+
+        Grind(diamond, 1);
+        Assert.Equal(0, Turn(Manager.leftGear));
+        Host.Contact(diamond, "OnCollisionExit2D", Tooth(), diamond.transform.position);
+        Host.Frame(FrameTime);
+        Assert.Equal(-60, Turn(Manager.leftGear), 3);
+        Assert.False(Manager.leftGear.mask.gameObject.activeSelf);
+
+        Grind(diamond, 1);
+        Assert.Equal(0, Turn(Manager.rightGear));
+        Hit(diamond);
+        Assert.True(diamond == null);
+        Assert.Equal(-60, Turn(Manager.leftGear), 3);
+        Assert.Equal(60, Turn(Manager.rightGear), 3);
     }
 
     [Theory]

@@ -54,6 +54,20 @@ public class ListAndTabsTest : GameTest
         Assert.Equal("7", Tabs.diamondText.text);
     }
 
+    [Fact]
+    public void AListThatStartsWithMultipliersStillSnapsToThem()
+    {
+        Scene.Load();
+        ContentList list = List.content.GetComponent<ContentList>();
+        list.itemList = list.itemList.OrderBy(i => i.group != Group.GroupMultipliers).ToList();
+        Host.Frame(FrameTime);
+        Assert.Equal("GroupMultipliers", Highlighted());
+
+        Click("GroupShop");
+        Assert.True(Click("GroupMultipliers"));
+        Assert.Equal(0, SpacerX("GroupMultipliers"), 3);
+    }
+
     [Theory]
     [InlineData("GroupBooster")]
     [InlineData("GroupUpgrades")]

@@ -63,6 +63,20 @@ public class UpgradeTest : GameTest
         Assert.Equal(-Data.gravity.current, Physics2D.gravity.y, 3);
     }
 
+    [Fact]
+    public void GravityKeepsRaisingItsPriceAfterFortyPurchases()
+    {
+        Start();
+        Data.level = 100;
+        Data.gravity.times = 40;
+        ulong moneyStep = Data.gravity.moneyStep;
+        Data.money = Data.gravity.reqMoney;
+        Host.Frame(FrameTime);
+
+        Assert.True(Buy(ItemTag.ItemTagUpgraderGravity));
+        Assert.Equal(moneyStep + 200000000000ul, Data.gravity.moneyStep);
+    }
+
     [Theory]
     [InlineData(ItemTag.ItemTagUpgraderOre, "oreQuality")]
     [InlineData(ItemTag.ItemTagUpgraderTooths, "tooths")]

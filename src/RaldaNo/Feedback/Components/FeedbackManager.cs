@@ -36,12 +36,12 @@ namespace RaldaNo.Feedback.Components
             {
                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    FeedbackManager.Instance.subject = I18nManager.__(FeedbackManager.Instance.subject);
+                    string subject = I18nManager.__(FeedbackManager.Instance.subject);
                     // The body gets the product name, version, identifier and Unity version as
-                    // extra arguments, and both localised results overwrite the stored fields.
-                    FeedbackManager.Instance.body = I18nManager.__(FeedbackManager.Instance.body, Application.productName, Application.version, Application.identifier, Application.unityVersion);
+                    // extra arguments; the stored fields keep their keys for the next time.
+                    string body = I18nManager.__(FeedbackManager.Instance.body, Application.productName, Application.version, Application.identifier, Application.unityVersion);
                     // _SendEmail takes the subject, the body, then the recipient, in that order.
-                    jo.Call("_SendEmail", FeedbackManager.Instance.subject, FeedbackManager.Instance.body, FeedbackManager.Instance.to);
+                    jo.Call("_SendEmail", subject, body, FeedbackManager.Instance.to);
                 }
             }
         }//--------------------------------------------------------------------------------------
