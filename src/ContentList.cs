@@ -18,7 +18,7 @@ public class ContentList : TabDelegate, SettingButtonDelegate
     private List<GameObject> Blanks;
 
     private RectTransform contentPanel;
-    private Vector3 alertDialogPosition;
+    private float alertDialogX;
 
     public TabSelectController tabController;
 
@@ -28,7 +28,7 @@ public class ContentList : TabDelegate, SettingButtonDelegate
     void Start()
     {
         contentPanel = GetComponent<RectTransform>();
-        alertDialogPosition = currentAlertDialog.position;
+        alertDialogX = currentAlertDialog.position.x;
 
         Blanks = new List<GameObject>();
 
@@ -126,7 +126,7 @@ public class ContentList : TabDelegate, SettingButtonDelegate
         GameObject messageObj = currentAlertDialog.Find("Message").gameObject;
         messageObj.GetComponent<Text>().text = I18nManager.__(settingButton.item.alert);
 
-        currentAlertDialog.position = alertDialogPosition;
+        currentAlertDialog.position = new Vector3(alertDialogX, currentAlertDialog.position.y, currentAlertDialog.position.z);
         Vector3 worldPointStart = Camera.main.ScreenToWorldPoint(currentAlertDialog.position);
         Vector3 worldPointEnd = Camera.main.ScreenToWorldPoint(settingButton.transform.position);
         if (worldPointEnd.x - 0.2 <= worldPointStart.x - 2.5)
