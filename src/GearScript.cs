@@ -62,12 +62,6 @@ public class GearScript : MonoBehaviour
             _toothList.Clear();
             RearrangeTooths();
         }
-
-        if(_toothSize != _gameManager.playerData.toothSize.current)
-        {
-            _toothSize = _gameManager.playerData.toothSize.current;
-            ResizeTooths();
-        }
     }
 
     private void FixedUpdate()
