@@ -10,6 +10,20 @@ public abstract class PieceTest : GameTest
         return Live("Tooth").First(t => t.tag == tag);
     }
 
+    protected static Diamond[] Pieces()
+    {
+        return Live("Diamond(Clone)").Select(d => d.GetComponent<Diamond>()).ToArray();
+    }
+
+    protected static Diamond Make(ShapeType shape)
+    {
+        Manager.GenerateDiamond(new Vector3(0, 0, 0), WICGameManager.DiamondSize.Big);
+        Diamond diamond = Pieces().Single();
+        diamond.Type = shape;
+        Host.Frame(FrameTime);
+        return diamond;
+    }
+
     /// <summary>Holds the piece between the left gear and a tooth for some frames.</summary>
     protected static void Grind(GameObject piece, int frames, string tooth = "RightTooth")
     {
@@ -104,13 +118,7 @@ public class CrushingTest : PieceTest
     {
         Start();
         Data.power.current = 1000;
-        GameObject piece = kind == "Brick20" ? Drop(true) : Drop(false);
-        if (kind == "Diamond")
-        {
-            Manager.GenerateDiamond(new Vector3(0, 0, 0), WICGameManager.DiamondSize.Big);
-            piece = Live("Diamond(Clone)").First();
-            Host.Frame(FrameTime);
-        }
+        GameObject piece = kind == "Diamond" ? Make(ShapeType.Triangle).gameObject : Drop(kind == "Brick20");
 
         Host.Contact(piece, "OnCollisionStay2D", Manager.leftGear.gameObject, piece.transform.position);
         Host.Contact(piece, "OnCollisionExit2D", Manager.leftGear.gameObject, piece.transform.position);

@@ -4,20 +4,6 @@ using Xunit;
 
 public class DiamondTest : PieceTest
 {
-    static Diamond[] Pieces()
-    {
-        return Live("Diamond(Clone)").Select(d => d.GetComponent<Diamond>()).ToArray();
-    }
-
-    static Diamond Make(ShapeType shape)
-    {
-        Manager.GenerateDiamond(new Vector3(0, 0, 0), WICGameManager.DiamondSize.Big);
-        Diamond diamond = Pieces().Single();
-        diamond.Type = shape;
-        Host.Frame(FrameTime);
-        return diamond;
-    }
-
     [Fact]
     public void ADroppedDiamondIsCutInHalvesUntilItsPiecesPayAtTheExit()
     {

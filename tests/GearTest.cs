@@ -70,9 +70,7 @@ public class GearTest : PieceTest
     {
         Start();
         Data.power.current = 10;
-        Manager.GenerateDiamond(new Vector3(0, 0, 0), WICGameManager.DiamondSize.Big);
-        GameObject diamond = Live("Diamond(Clone)").First();
-        Host.Frame(FrameTime);
+        GameObject diamond = Make(ShapeType.Triangle).gameObject;
 
         Grind(diamond, 1);
         Assert.Equal(0, Turn(Manager.leftGear));
