@@ -35,7 +35,7 @@ public class Brick10 : BrickBase
 
         // Only the exit barrier pays out and leaving any other trigger is ignored, so a fragment
         // is rewarded once, since it is destroyed right after.
-        if (_obj.tag.Equals("ExitBarrier"))
+        if (_obj.tag.Equals(CMacros.kTagExitBarrier))
         {
             // when it reached the layer, raise money and exp
             Singleton<WICGameManager>.Instance.RaiseMoney(MONEY_TYPE.BRICK, ShapeType.Triangle);

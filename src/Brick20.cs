@@ -52,19 +52,19 @@ public class Brick20 : BrickBase
     {
         GameObject _obj = collision.gameObject;
 
-        if (_obj.tag.Equals("LeftGear"))
+        if (_obj.tag.Equals(CMacros.kTagLeftGear))
         {
             _isStayWithLeftGear = true;
         }
-        if (_obj.tag.Equals("RightGear"))
+        if (_obj.tag.Equals(CMacros.kTagRightGear))
         {
             _isStayWithRightGear = true;
         }
-        if (_obj.tag.Equals("LeftTooth"))
+        if (_obj.tag.Equals(CMacros.kTagLeftTooth))
         {
             _isStayWithLeftTooth = true;
         }
-        if (_obj.tag.Equals("RightTooth"))
+        if (_obj.tag.Equals(CMacros.kTagRightTooth))
         {
             _isStayWithRightTooth = true;
         }
@@ -89,7 +89,7 @@ public class Brick20 : BrickBase
     {
         GameObject _obj = collision.gameObject;
 
-        if (_obj.tag.Equals("ExitBarrier"))
+        if (_obj.tag.Equals(CMacros.kTagExitBarrier))
         {
             // when it reached the layer, raise money and exp
             Singleton<WICGameManager>.Instance.RaiseMoney(MONEY_TYPE.BRICK, ShapeType.Triangle);

@@ -56,7 +56,7 @@ public class BrickBase : MonoBehaviour
 
         GameObject _obj = collision.gameObject;
 
-        if (_obj.tag.Equals("LeftTooth") || _obj.tag.Equals("RightTooth"))
+        if (_obj.tag.Equals(CMacros.kTagLeftTooth) || _obj.tag.Equals(CMacros.kTagRightTooth))
         {
             // Attack to opposite side
             Vector3 normal = new Vector3(collision.contacts[0].point.x, collision.contacts[0].point.y, transform.position.z) - transform.position;
@@ -81,19 +81,19 @@ public class BrickBase : MonoBehaviour
     {
         GameObject _obj = collision.gameObject;
 
-        if (_obj.tag.Equals("LeftGear"))
+        if (_obj.tag.Equals(CMacros.kTagLeftGear))
         {
             _isStayWithLeftGear = false;
         }
-        if (_obj.tag.Equals("RightGear"))
+        if (_obj.tag.Equals(CMacros.kTagRightGear))
         {
             _isStayWithRightGear = false;
         }
-        if (_obj.tag.Equals("LeftTooth"))
+        if (_obj.tag.Equals(CMacros.kTagLeftTooth))
         {
             _isStayWithLeftTooth = false;
         }
-        if (_obj.tag.Equals("RightTooth"))
+        if (_obj.tag.Equals(CMacros.kTagRightTooth))
         {
             _isStayWithRightTooth = false;
         }

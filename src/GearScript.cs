@@ -144,11 +144,11 @@ public class GearScript : MonoBehaviour
 
             if (isLeft)
             {
-                newTooth.tag = "LeftTooth";
+                newTooth.tag = CMacros.kTagLeftTooth;
             }
             else
             {
-                newTooth.tag = "RightTooth";
+                newTooth.tag = CMacros.kTagRightTooth;
             }
             _toothList.Add(newTooth);
         }

@@ -257,19 +257,19 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
         REWARD_VIDEO_STATE state = _message.m_State;
         switch (state) {
             case REWARD_VIDEO_STATE.COMPLETED:
-                if (_message.m_placement == "rewardVideo") {
+                if (_message.m_placement == CMacros.kRewardVideoPlacementDefault) {
 
-                } else if (_message.m_placement == "booster2") {
+                } else if (_message.m_placement == CMacros.kRewardVideoPlacementBooster2) {
                     playerData.booster = 2;
                     playerData.boosterTime = 60;
                     Invoke ("CancelBooster", playerData.boosterTime);
 
-                } else if (_message.m_placement == "booster3") {
+                } else if (_message.m_placement == CMacros.kRewardVideoPlacementBooster3) {
                     playerData.booster = 3;
                     playerData.boosterTime = 180;
                     Invoke ("CancelBooster", playerData.boosterTime);
 
-                } else if (_message.m_placement == "bonus") {
+                } else if (_message.m_placement == CMacros.kRewardVideoPlacementBonusCollectDouble) {
                     _currentBonusView.DoublecCollect ();
                 }
                 break;
