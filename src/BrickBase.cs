@@ -61,7 +61,7 @@ public class BrickBase : MonoBehaviour
             // Attack to opposite side
             Vector3 normal = new Vector3(collision.contacts[0].point.x, collision.contacts[0].point.y, transform.position.z) - transform.position;
             normal = -normal.normalized;
-            GetComponent<Rigidbody2D>().AddForce(normal * (float)_gameManager.playerData.speed.current);
+            GetComponent<Rigidbody2D>().AddForce(normal * _gameManager.playerData.speed.current);
 
             // Damage is skipped once life is spent, so repeated hits on a dying brick don't push
             // it further below zero.

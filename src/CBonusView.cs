@@ -73,12 +73,12 @@ public class CBonusView : MonoBehaviour
                 // Twice reqMoney times marketing times level, scaled by sleepTime and truncated;
                 // for example, reqMoney 100, marketing 2, level 3 and sleepTime 1.5 give 1200
                 // times 1.5, which is 1800.
-                bonus = (ulong)((float)(ulong)((long)(_gameManager.playerData.management.reqMoney * 2) *
+                bonus = (ulong)((ulong)((long)(_gameManager.playerData.management.reqMoney * 2) *
                        _gameManager.playerData.marketing.current * (long)_gameManager.playerData.level) * sleepTime);
 
                 titleLbl.text = I18nManager.__("Bonus.Away.Title");
                 contentLbl.text = I18nManager.__("Bonus.Away.Content");
-                moneyLbl.text = string.Format("{0:C0}", (ulong)bonus);
+                moneyLbl.text = string.Format("{0:C0}", bonus);
 
                 break;
             case BONUS_TYPE.SOLD_BONUS:
@@ -91,7 +91,7 @@ public class CBonusView : MonoBehaviour
 
                 break;
             case BONUS_TYPE.TIME_WARP:
-                bonus = (ulong)((float)(ulong)((long)(_gameManager.playerData.management.reqMoney * 2) *
+                bonus = (ulong)((ulong)((long)(_gameManager.playerData.management.reqMoney * 2) *
                        _gameManager.playerData.marketing.current * (long)_gameManager.playerData.level) * sleepTime);
 
                 titleLbl.text = I18nManager.__("Bonus.TimeWarp.Title");

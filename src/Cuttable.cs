@@ -64,7 +64,7 @@ public class Cuttable : MonoBehaviour
         Vector3 currentPos = this.transform.position;
 
         //  Instantiate brick explode effect
-        GameObject brickExloded = Instantiate(_gameManager.brickExploadParticlePrefab, this.transform.parent) as GameObject;
+        GameObject brickExloded = Instantiate(_gameManager.brickExploadParticlePrefab, this.transform.parent);
         brickExloded.transform.position = currentPos;
 
         _gameManager.particles.Add(brickExloded);
@@ -73,7 +73,7 @@ public class Cuttable : MonoBehaviour
         //  Instantiate子物件
         for (int i = 0; i < CutPieces; i++)
         {
-            GameObject o = Instantiate(this.gameObject, this.transform.parent) as GameObject;
+            GameObject o = Instantiate(this.gameObject, this.transform.parent);
             o.transform.position = new Vector3(this.transform.position.x + UnityEngine.Random.Range(-0.1f, 0.1f), this.transform.position.y + UnityEngine.Random.Range(-0.1f, 0.1f), 0);
             o.transform.rotation = Quaternion.Euler(new Vector3(0, 0, UnityEngine.Random.Range(0f, 360f)));
             items.Add(o);

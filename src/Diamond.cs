@@ -31,7 +31,7 @@ public class Diamond : MonoBehaviour,CutDelegate
             d.Type = ShapeType.Triangle;
             d.Width = Width/2f;
             Cuttable c = gameObject.GetComponent<Cuttable>();
-            c.Life = (float)Singleton<WICGameManager>.Instance.playerData.level * 10f * (int)Type;
+            c.Life = Singleton<WICGameManager>.Instance.playerData.level * 10f * (int)Type;
             Rigidbody2D rg = gameObject.GetComponent<Rigidbody2D>();
             if(d.Width<minCutSize){
                 c.isCuttable = false;

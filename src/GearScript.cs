@@ -72,7 +72,7 @@ public class GearScript : MonoBehaviour
         }
         else
         {
-            _revSpeed = (float)_gameManager.playerData.speed.current / (float)_gameManager.playerData.reducer.current;
+            _revSpeed = (float)_gameManager.playerData.speed.current / _gameManager.playerData.reducer.current;
         }
         _rb2D.angularVelocity = (_revSpeed * 360f / 60f) * _reduceSpeed;
     }

@@ -68,7 +68,7 @@ public class SettingButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
                 {
                     case ItemTag.ItemTagUpgraderSpeed:
                         UpgradeData<int> speedData = _gameManager.playerData.speed;
-                        float modifiedSpeed = (float)speedData.current / (float)_gameManager.playerData.reducer.current;
+                        float modifiedSpeed = (float)speedData.current / _gameManager.playerData.reducer.current;
                         item.value = string.Format("{0:##.#}", modifiedSpeed);
                         valueLabel.text = item.value;
                         if (item.reqMoney != speedData.reqMoney)
@@ -685,15 +685,15 @@ public class SettingButton : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
                 break;
             case ItemTag.ItemTagMultiplier4Hours:
                 _gameManager.playerData.diamonds -= (uint)item.reqMoney;
-                _gameManager.ShowBonusView(BONUS_TYPE.TIME_WARP, 4.0f / (float)_gameManager.playerData.management.current, TIME_WARP_TYPE.FOUR_HOURS);
+                _gameManager.ShowBonusView(BONUS_TYPE.TIME_WARP, 4.0f / _gameManager.playerData.management.current, TIME_WARP_TYPE.FOUR_HOURS);
                 break;
             case ItemTag.ItemTagMultiplier1Day:
                 _gameManager.playerData.diamonds -= (uint)item.reqMoney;
-                _gameManager.ShowBonusView(BONUS_TYPE.TIME_WARP, 24.0f / (float)_gameManager.playerData.management.current, TIME_WARP_TYPE.ONE_DAY);
+                _gameManager.ShowBonusView(BONUS_TYPE.TIME_WARP, 24.0f / _gameManager.playerData.management.current, TIME_WARP_TYPE.ONE_DAY);
                 break;
             case ItemTag.ItemTagMultiplier7Days:
                 _gameManager.playerData.diamonds -= (uint)item.reqMoney;
-                _gameManager.ShowBonusView(BONUS_TYPE.TIME_WARP, 168.0f / (float)_gameManager.playerData.management.current, TIME_WARP_TYPE.SEVEN_DAYS);
+                _gameManager.ShowBonusView(BONUS_TYPE.TIME_WARP, 168.0f / _gameManager.playerData.management.current, TIME_WARP_TYPE.SEVEN_DAYS);
                 break;
             case ItemTag.ItemTagShopRemoveAds:
                 PaymentManager.BuyProductId("com.valrerix.crusher.removeads");

@@ -512,7 +512,7 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
         playerData.money -= _gravity.reqMoney;
         UpdateMoneyText ();
         var hun = _gravity.times / 10;
-        _gravity.stepStep = 0.03f + 0.055f * (float)hun;
+        _gravity.stepStep = 0.03f + 0.055f * hun;
         _gravity.step += _gravity.stepStep;
         _gravity.currentMax = _gravity.currentMax + _gravity.step;
         _gravity.current = _gravity.currentMax;
@@ -547,7 +547,7 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
         _size.currentMax++;
         _size.current = _size.currentMax;
         _size.moneyStep += 1;
-        _size.reqMoney = (ulong)Mathf.Pow (2, (float)_size.moneyStep) * 1000;
+        _size.reqMoney = (ulong)Mathf.Pow (2, _size.moneyStep) * 1000;
         _size.times = _size.times + 1;
         playerData.toothSize = _size;
     }
