@@ -121,8 +121,6 @@ public class ContentList : TabDelegate, SettingButtonDelegate
 
     public void ItemPressed(SettingButton settingButton)
     {
-        GameObject canvasObj = GameObject.Find("Canvas");
-
         GameObject messageObj = currentAlertDialog.Find("Message").gameObject;
         messageObj.GetComponent<Text>().text = I18nManager.__(settingButton.item.alert);
 

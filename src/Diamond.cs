@@ -32,7 +32,6 @@ public class Diamond : MonoBehaviour,CutDelegate
             d.Width = Width/2f;
             Cuttable c = gameObject.GetComponent<Cuttable>();
             c.Life = Singleton<WICGameManager>.Instance.playerData.level * 10f * (int)Type;
-            Rigidbody2D rg = gameObject.GetComponent<Rigidbody2D>();
             if(d.Width<minCutSize){
                 c.isCuttable = false;
                 d.Blink = false;

@@ -99,9 +99,6 @@ public class GearScript : MonoBehaviour
             newTooth.transform.rotation = Quaternion.Euler(new Vector3(0, 0,rotation));
             newTooth.name = newTooth.name + i;
 
-            Vector3 centerOfGear = new Vector3(origin.x, origin.y + r, origin.z);
-            Vector3 v = centerOfGear - origin;
-
             float toothR = ToothHeight * _toothSize / 10 / 2;
             float radius = r + toothR;
 

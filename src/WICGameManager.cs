@@ -461,8 +461,7 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
         _speed.currentMax = _speed.currentMax + _speed.step;
         _speed.current = _speed.currentMax;
         var _times = _speed.times + 1;
-        var x = _times / 5f;
-        _speed.reqMoney = (ulong)(Mathf.Pow(2, x) + 10 * _times + 9);
+        _speed.reqMoney = (ulong)(Mathf.Pow(2, _times / 5f) + 10 * _times + 9);
         _speed.times = _speed.times + 1;
         playerData.speed = _speed;
     }
@@ -646,8 +645,7 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
 
     private void UpdateExpProgressBar () {
         float cap = Mathf.Pow (2, playerData.level - 1) * 100f;
-        float x = playerData.exp / cap;
-        progressBar.progress = x;
+        progressBar.progress = playerData.exp / cap;
     }
 
     public void UpdateMoneyText () {
