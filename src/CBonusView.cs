@@ -21,7 +21,7 @@ public class CBonusView : MonoBehaviour
     private WICGameManager _gameManager;
 
     private ulong bonus;
-    private BONUS_TYPE _TYPE;
+    private BONUS_TYPE _bonusType;
 
     // Start is called before the first frame update
     void Start()
@@ -49,13 +49,13 @@ public class CBonusView : MonoBehaviour
     /// </summary>
     /// <param name="type"></param>
     /// <param name="sleepTime"></param>
-    public void SetView(BONUS_TYPE type, float sleepTime, TIME_WARP_TYPE wARP_TYPE)
+    public void SetView(BONUS_TYPE type, float sleepTime, TIME_WARP_TYPE warpType)
     {
         // Fetched again because SetView can run before Start, as when it is called right after
         // Instantiate.
         _gameManager = Singleton<WICGameManager>.Instance;
 
-        _TYPE = type;
+        _bonusType = type;
 
         switch (type)
         {
@@ -116,7 +116,7 @@ public class CBonusView : MonoBehaviour
         Destroy(gameObject);
         _gameManager.bonusBtn.gameObject.SetActive(false);
 
-        if (_TYPE != BONUS_TYPE.TIME_WARP)
+        if (_bonusType != BONUS_TYPE.TIME_WARP)
         {
             // Marks the ad that follows as carrying no reward, unlike the DOUBLE_REVENUE set by
             // the double button.

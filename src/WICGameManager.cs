@@ -632,11 +632,11 @@ public class WICGameManager : SingletonPersistant<WICGameManager> {
         ShowBonusView(BONUS_TYPE.SOLD_BONUS, 1);
     }
 
-    public void ShowBonusView(BONUS_TYPE type, float sleepTime = 1f, TIME_WARP_TYPE wARP_TYPE = TIME_WARP_TYPE.FOUR_HOURS){
+    public void ShowBonusView(BONUS_TYPE type, float sleepTime = 1f, TIME_WARP_TYPE warpType = TIME_WARP_TYPE.FOUR_HOURS){
       GameObject _canvas = GameObject.Find("Canvas");
       GameObject _bonusview = Instantiate(bonusViewPrefab, _canvas.transform);
       _currentBonusView = _bonusview.GetComponent<CBonusView>();
-      _currentBonusView.SetView(type, sleepTime, wARP_TYPE);
+      _currentBonusView.SetView(type, sleepTime, warpType);
     }
 
     private void UpdateLvlText () {
